@@ -74,8 +74,9 @@ public class OKButton : MonoBehaviour
             ApplicationModel.EasySlide = EasySlide.Checked;
             PlayerPrefs.SetString("TileColor", color.r + "," + color.g + "," + color.b + "," + color.a);
             PlayerPrefs.Save();
-            // Only on first run are the colours reloaded here, so the tutorial opens with the new
-            // palette.
+            // Only on first run are the colours and options reloaded here, so the tutorial opens
+            // with the new palette and the options just saved.
+            ApplicationModel.LoadOptions();
             ApplicationModel.LoadColors();
             Application.LoadLevel("Tutorial");
         }
