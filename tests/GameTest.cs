@@ -38,6 +38,16 @@ public abstract class GameTest
         Engine.LoadScene("MainMenu");
     }
 
+    /// <summary>Where the tile of a row and column sits.</summary>
+    protected static Vector2 Cell(int row, int column) { return new Vector2(column * 0.32f, -row * 0.32f); }
+
+    protected static string[] Board()
+    {
+        Grid grid = UnityEngine.Object.FindObjectOfType<Grid>();
+        return Enumerable.Range(0, grid.Height)
+            .Select(r => string.Concat(Enumerable.Range(0, grid.Width).Select(c => ".#x"[(int)grid.Tiles[r, c].State]))).ToArray();
+    }
+
     protected static void AssertColor(Color expected, Color actual)
     {
         Assert.Equal(expected.r, actual.r, 3);
