@@ -64,7 +64,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value) { active = value; }
