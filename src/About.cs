@@ -10,7 +10,6 @@ public class About : MonoBehaviour
     GameObject LabelColored;
     ReturnButtonCompact BackButton;
 
-    bool Touched = false;
     Vector2 TouchPosition;
 
     void Start()
@@ -53,7 +52,6 @@ public class About : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0) || Input.GetMouseButton(0))
         {
-            Touched = true;
             TouchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D hit = Physics2D.Raycast(TouchPosition, Vector2.zero);
             if (hit.collider != null && hit.collider.tag == "ReturnButton")
@@ -63,7 +61,6 @@ public class About : MonoBehaviour
         }
         else if (Input.GetMouseButtonUp(0))
         {
-            Touched = false;
             RaycastHit2D hit = Physics2D.Raycast(TouchPosition, Vector2.zero);
             if (hit.collider != null && hit.collider.tag == "ReturnButton")
             {

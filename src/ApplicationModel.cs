@@ -107,11 +107,12 @@ public static class ApplicationModel
         TextAsset file = Resources.Load("Levels") as TextAsset;
         foreach (string line in file.text.Split('\n'))
         {
-            if (line.Trim().Length == 0) { continue; }
+            string data = line.Trim();
+            if (data.Length == 0) { continue; }
             GameObject level = UnityEngine.Object.Instantiate(Resources.Load("LevelButton")) as GameObject;
             UnityEngine.Object.DontDestroyOnLoad(level);
             LevelButton button = level.GetComponent<LevelButton>();
-            button.SetData(line.Trim());
+            button.SetData(data);
 
             int index;
             if (button.Width == 5) { index = EasyLevelsCount++; EasyLevels[0].Add(level); }
@@ -138,18 +139,20 @@ public static class ApplicationModel
     {
         foreach (Dictionary<int, List<GameObject>> levels in new[] { EasyLevels, ModerateLevels, HardLevels })
         {
-            foreach (KeyValuePair<int, List<GameObject>> page in levels)
-            {
-                foreach (GameObject level in page.Value) { level.SetActive(false); }
-            }
+            SetActive(levels, false);
         }
     }
 
     public static void ActivateAllLevels(Dictionary<int, List<GameObject>> levels)
     {
+        SetActive(levels, true);
+    }
+
+    private static void SetActive(Dictionary<int, List<GameObject>> levels, bool active)
+    {
         foreach (KeyValuePair<int, List<GameObject>> page in levels)
         {
-            foreach (GameObject level in page.Value) { level.SetActive(true); }
+            foreach (GameObject level in page.Value) { level.SetActive(active); }
         }
     }
 }

@@ -26,7 +26,6 @@ public class Grid : MonoBehaviour
     private List<Move> Moves = new List<Move>();
     private int MoveID;
 
-    private bool Touched = false;
     private Vector2 TouchPosition;
 
     // The stroke under way: its first tile, the state it gives, and the line EasySlide keeps it to.
@@ -205,17 +204,16 @@ public class Grid : MonoBehaviour
         GoBack();
     }
 
-    private bool Find(Tile tile, out int row, out int column)
+    private void Find(Tile tile, out int row, out int column)
     {
         for (row = 0; row < Height; row++)
         {
             for (column = 0; column < Width; column++)
             {
-                if (Tiles[row, column] == tile) { return true; }
+                if (Tiles[row, column] == tile) { return; }
             }
         }
         column = -1;
-        return false;
     }
 
     /// <summary>
@@ -296,7 +294,6 @@ public class Grid : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            Touched = true;
             TouchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D hit = Physics2D.Raycast(TouchPosition, Vector2.zero);
             if (hit.collider != null && hit.collider.tag == "Tile")
@@ -323,7 +320,6 @@ public class Grid : MonoBehaviour
         }
         else if (Input.GetMouseButtonUp(0))
         {
-            Touched = false;
             RaycastHit2D hit = Physics2D.Raycast(TouchPosition, Vector2.zero);
             if (Stroking)
             {

@@ -217,7 +217,7 @@ namespace UnityEngine
         {
             return Objects.Where(o => o.activeInHierarchy && !(o.name.StartsWith("Border") && o.transform.parent != null && o.transform.parent.gameObject.Get<TextMesh>(false) != null))
                 .Select(o => o.Get<TextMesh>(false))
-                .Where(t => t != null && t.text.Length > 0 && (t.gameObject.Get<MeshRenderer>(false) == null || t.gameObject.Get<MeshRenderer>(false).enabled))
+                .Where(t => t != null && t.text.Length > 0 && (t.gameObject.Get<MeshRenderer>(false)?.enabled ?? true))
                 .ToList();
         }
 
