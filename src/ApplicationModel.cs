@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// State shared by all scenes: the colour scheme, the options, the level buttons and the level that
@@ -60,7 +61,8 @@ public static class ApplicationModel
     public static void LoadColors()
     {
         string[] values = PlayerPrefs.GetString("TileColor").Split(',');
-        TileColor = new Color(Convert.ToSingle(values[0]), Convert.ToSingle(values[1]), Convert.ToSingle(values[2]), Convert.ToSingle(values[3]));
+        TileColor = new Color(Convert.ToSingle(values[0], CultureInfo.InvariantCulture), Convert.ToSingle(values[1], CultureInfo.InvariantCulture),
+            Convert.ToSingle(values[2], CultureInfo.InvariantCulture), Convert.ToSingle(values[3], CultureInfo.InvariantCulture));
         TextColor = Color.Lerp(TileColor, Color.black, 0.8f);
         BorderDarkColor = Color.Lerp(TileColor, Color.black, 0.35f);
         BorderColor = Color.Lerp(TileColor, Color.white, 0.45f);

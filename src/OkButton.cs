@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -58,9 +59,9 @@ public class OKButton : MonoBehaviour
             PlayerPrefs.SetInt("EasySlide", EasySlide.Checked ? 1 : 0);
             ApplicationModel.LockX = LockX.Checked;
             ApplicationModel.EasySlide = EasySlide.Checked;
-            // Stored as "r,g,b,a" with components in 0..1; Options.Start splits on commas to read
-            // it back.
-            PlayerPrefs.SetString("TileColor", color.r + "," + color.g + "," + color.b + "," + color.a);
+            // Stored as "r,g,b,a" with components in 0..1, written in the invariant culture so the
+            // decimal point is never a comma; Options.Start splits on commas to read it back.
+            PlayerPrefs.SetString("TileColor", string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", color.r, color.g, color.b, color.a));
             PlayerPrefs.Save();
             Application.LoadLevel("MainMenu");
         }
@@ -72,7 +73,7 @@ public class OKButton : MonoBehaviour
             PlayerPrefs.SetInt("EasySlide", EasySlide.Checked ? 1 : 0);
             ApplicationModel.LockX = LockX.Checked;
             ApplicationModel.EasySlide = EasySlide.Checked;
-            PlayerPrefs.SetString("TileColor", color.r + "," + color.g + "," + color.b + "," + color.a);
+            PlayerPrefs.SetString("TileColor", string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", color.r, color.g, color.b, color.a));
             PlayerPrefs.Save();
             // Only on first run are the colours and options reloaded here, so the tutorial opens
             // with the new palette and the options just saved.

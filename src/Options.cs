@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Settings screen: shows the colour picker and checkboxes, routes mouse input to them, and fits
@@ -71,12 +72,12 @@ public class Options : MonoBehaviour {
             Picked = true;
             string col = PlayerPrefs.GetString("TileColor");
             string[] values = col.Split(',');
-            // Expects four comma-separated floats as written by OKButton.Submit; Convert.ToSingle
-            // uses the current culture.
-            float r = Convert.ToSingle(values[0]);
-            float g = Convert.ToSingle(values[1]);
-            float b = Convert.ToSingle(values[2]);
-            float a = Convert.ToSingle(values[3]);
+            // Expects four comma-separated floats as written by OKButton.Submit, in the invariant
+            // culture.
+            float r = Convert.ToSingle(values[0], CultureInfo.InvariantCulture);
+            float g = Convert.ToSingle(values[1], CultureInfo.InvariantCulture);
+            float b = Convert.ToSingle(values[2], CultureInfo.InvariantCulture);
+            float a = Convert.ToSingle(values[3], CultureInfo.InvariantCulture);
             Color c = new Color(r, g, b, a);
             ApplicationModel.TileColor = c;
             ColorPicker.GetComponent<ColorTest>().SelectedColor.color = c;
@@ -206,6 +207,7 @@ public class Options : MonoBehaviour {
         if (Input.GetMouseButtonDown(0))
         {
             Touched = true;
+            PressedCheck = null;
             TouchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);                                      //convert screen position of touch to world position
             RaycastHit2D hit = Physics2D.Raycast(TouchPosition, Vector2.zero);
 
@@ -232,7 +234,7 @@ public class Options : MonoBehaviour {
             CheckboxLockX.Set(ColorTest);
             CheckboxLockFill.Set(ColorTest);
         }
-            else if (hit.collider != null && hit.collider.tag == "Checkbox")
+            else if (!CloseButton.Visible && hit.collider != null && hit.collider.tag == "Checkbox")
             {
                 PressedCheck = hit.collider.transform.parent.GetComponent<Checkbox>();
             }

@@ -118,8 +118,8 @@ public class Tile : MonoBehaviour {
 
 	public void Show() {
 
-		// Show foreground.
-		ForegroundSprite.enabled = true;
+		// Show foreground only when filled; an empty or crossed cell may hold it at full scale.
+		ForegroundSprite.enabled = State == TileState.Filled;
 
 		// Show X if needed.
 		if (State == TileState.Crossed) {

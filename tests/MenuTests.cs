@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -44,6 +45,30 @@ public class MenuTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("SoundsOn"));
         Assert.True(ApplicationModel.SoundsOn);
         AssertColor(red, ApplicationModel.TileColor);
+    }
+
+    [Fact]
+    public void AColourSavedWhereTheDecimalSeparatorIsACommaReadsBackTheSame()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Engine.LoadScene("MainMenu");
+            Click("OK");
+            Color blue = new Color(0.2f, 0.4f, 0.8f, 1);
+            GameObject.Find("ColorPicker").GetComponent<SpriteRenderer>().sprite.texture.SetPixel(150, 100, blue);
+            Engine.Click(new Vector2(1.505f, 1.005f));
+            Click("OK");
+            AssertColor(blue, ApplicationModel.TileColor);
+
+            Engine.LoadScene("MainMenu");
+            Click("OPTIONS");
+            AssertColor(blue, GameObject.Find("ColorPicker").GetComponent<ColorTest>().SelectedColor.color);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]

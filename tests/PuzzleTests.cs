@@ -107,7 +107,7 @@ public class PuzzleTests : GameTest
     [Fact]
     public void APressCyclesItsTileAndLocksKeepCrossedAndFilledTilesAStrokePasses()
     {
-        Puzzle(".....", ".....", "....#");
+        Grid grid = Puzzle(".....", ".....", "....#");
         Engine.Click(Cell(0, 1));
         Engine.Click(Cell(0, 1));
         Engine.Click(Cell(1, 0));
@@ -115,6 +115,9 @@ public class PuzzleTests : GameTest
         Engine.Click(Cell(2, 1));
         Engine.Click(Cell(2, 1));
         Assert.Equal(new[] { ".x...", "##...", ".x..." }, Board());
+        grid.Tiles[0, 1].Hide();
+        grid.Tiles[0, 1].Show();
+        Assert.False(grid.Tiles[0, 1].transform.Find("Foreground").GetComponent<SpriteRenderer>().enabled);
 
         Engine.Drag(Cell(2, 0), Cell(2, 1), Cell(2, 2));
         ApplicationModel.LockX = true;
