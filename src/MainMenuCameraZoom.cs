@@ -4,10 +4,6 @@ public class MainMenuCameraZoom : MonoBehaviour
 {
     public Transform MainMenuSelect;
 
-    public MainMenuCameraZoom()
-    {
-    }
-
     public void SetPosition()
     {
         // Layout sizes are in pixels; dividing by 100 turns them into world units, and the +1

@@ -12,10 +12,6 @@ public class Meta : MonoBehaviour
 
     bool PrevCompleted;
 
-    public Meta()
-    {
-    }
-
     public void Start()
     {
         GameObject textObject = transform.Find("Value").gameObject;

@@ -13,10 +13,6 @@ public class NextButton : MonoBehaviour
     Color PressedColor;
     Color Color;
 
-    public NextButton()
-    {
-    }
-
     void Start()
     {
         LevelSelect = GameObject.Find("LevelSelect");

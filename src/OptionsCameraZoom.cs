@@ -7,10 +7,6 @@ public class OptionsCameraZoom : MonoBehaviour
 {
     public Transform OptionSelect;
 
-    public OptionsCameraZoom()
-    {
-    }
-
     public void SetPosition()
     {
         float height = OptionSelect.GetComponent<Options>().Height + 1;

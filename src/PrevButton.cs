@@ -13,10 +13,6 @@ public class PrevButton : MonoBehaviour
 
     public bool Visible;
 
-    public PrevButton()
-    {
-    }
-
     void Start()
     {
         LevelSelect = GameObject.Find("LevelSelect");
