@@ -144,8 +144,6 @@ public class DifficultySelect : MonoBehaviour
 		
 		BackButton.Pressed = false;
 		
-		int touches = Input.touchCount;
-		
 		if (Input.GetMouseButtonDown(0))
 		{
 			Touched = true;

@@ -230,12 +230,11 @@ public class LevelSelect : MonoBehaviour
         this.ResetLevelYes.Pressed = false;
         this.ResetLevelNo.Pressed = false;
 
-        var TouchCount = Input.touchCount;
-        // Mouse calls also cover a single touch on mobile; TouchCount is read but not used.
+        // Mouse calls also cover a single touch on mobile.
         if (Input.GetMouseButtonDown(0))
         {
             this.Touched = true;
-            this.TouchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            this.TouchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D TouchRay = Physics2D.Raycast(TouchPosition, Vector2.zero);
 
             if (TouchRay.collider != null && TouchRay.collider.tag == "LevelButton")
@@ -258,7 +257,7 @@ public class LevelSelect : MonoBehaviour
         }
         else if (Input.GetMouseButton(0))
         {
-            this.TouchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            this.TouchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D TouchRay = Physics2D.Raycast(TouchPosition, Vector2.zero);
 
             if (TouchRay.collider != null && TouchRay.collider.tag == "LevelButton")

@@ -105,12 +105,11 @@ public class MainMenu : MonoBehaviour
         this.OptionsButton.Pressed = false;
         this.PlayButton.Pressed = false;
 
-        var TouchCount = Input.touchCount;
         // Same press, hold and release handling as the level select: highlight while held, act on
         // release at the last held position.
         if (Input.GetMouseButtonDown(0))
         {
-            this.TouchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            this.TouchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             this.Touched = true;
             RaycastHit2D TouchRay = Physics2D.Raycast(TouchPosition, Vector2.zero);
             if (TouchRay.collider != null && TouchRay.collider.tag == "MainMenuButton")
@@ -121,7 +120,7 @@ public class MainMenu : MonoBehaviour
         }
         else if (Input.GetMouseButton(0))
         {
-            this.TouchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            this.TouchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D TouchRay = Physics2D.Raycast(TouchPosition, Vector2.zero);
             if (TouchRay.collider != null && TouchRay.collider.tag == "MainMenuButton")
             {

@@ -14,8 +14,7 @@ public class Meta : MonoBehaviour
 
     public void Start()
     {
-        GameObject textObject = transform.Find("Value").gameObject;
-        textObject.GetComponent<TextMesh>().text = Value.ToString();
+        transform.Find("Value").GetComponent<TextMesh>().text = Value.ToString();
 
         transform.Find("Value").GetComponent<TextMesh>().color = ApplicationModel.TextColor;
     }

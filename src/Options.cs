@@ -201,8 +201,6 @@ public class Options : MonoBehaviour {
         CloseButton.Pressed = false;
         OKButton.Pressed = false;
 
-        int Cnt = Input.touchCount;
-
         //-------------------------------------------------TOUCH CONTROLS----------------------------------------------
         if (Input.GetMouseButtonDown(0))
         {

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal static KeyCode key;
 
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount { get { return 0; } }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
