@@ -29,7 +29,7 @@ public class ColorTest : MonoBehaviour
 	public Color	BorderLightColor;
 	public Color	BorderDarkColor;
 	
-	Texture2D heightmap;
+	Texture2D pickerTexture;
 	
 	private SpriteRenderer	Sprite;
 	
@@ -84,7 +84,7 @@ public class ColorTest : MonoBehaviour
 		Sprite = GetComponent<SpriteRenderer>();
 		
 		// GetPixel needs the sprite's texture to be readable, so the import setting must allow it.
-		heightmap = GetComponent<SpriteRenderer>().sprite.texture;
+		pickerTexture = GetComponent<SpriteRenderer>().sprite.texture;
 	}
 	
 	/// <summary>
@@ -99,7 +99,7 @@ public class ColorTest : MonoBehaviour
 		
 		// GetPixel clamps or wraps coordinates outside the texture according to its wrap mode, so
 		// no index error occurs.
-		SelectedColor.color = heightmap.GetPixel((int)mouse.x, (int)mouse.y);
+		SelectedColor.color = pickerTexture.GetPixel((int)mouse.x, (int)mouse.y);
 		
 		// Darker shades come from blending toward black, 80% for text and 35% for dark borders.
 		TextColor = Color.Lerp(SelectedColor.color, Color.black, 0.8f/*80%*/);

@@ -12,13 +12,13 @@ public class DifficultySelectCameraZoom: MonoBehaviour {
         
         // Adds one unit of margin on each side; dividing by 100 later converts pixels to world
         // units.
-        float gambarHeight = this.DifficultySelect.GetComponent<DifficultySelect>().Height + 1f;
-        float gambarWidth = this.DifficultySelect.GetComponent<DifficultySelect>().Width + 1f;
+        float groupHeight = this.DifficultySelect.GetComponent<DifficultySelect>().Height + 1f;
+        float groupWidth = this.DifficultySelect.GetComponent<DifficultySelect>().Width + 1f;
 
-        float screenWidthUnits = Screen.width / gambarWidth;
-        float screenHeightUnits = Screen.height / gambarHeight;
+        float screenWidthUnits = Screen.width / groupWidth;
+        float screenHeightUnits = Screen.height / groupHeight;
         float aspectH = screenWidthUnits / screenHeightUnits;
-        float cameraSize = gambarHeight / 2f / 100f;
+        float cameraSize = groupHeight / 2f / 100f;
         // On tall screens the width is the limit, so the size grows by the aspect ratio to keep
         // the group in view.
         if (screenWidthUnits < screenHeightUnits) {
@@ -29,10 +29,10 @@ public class DifficultySelectCameraZoom: MonoBehaviour {
 
         Vector2 distance = this.DifficultySelect.GetComponent<DifficultySelect>().TopLeftMost;
 
-        Vector3 gambarPosition = new Vector3(distance.x + gambarWidth / 2f / 100f - 0.035f, distance.y - gambarHeight / 2f / 100f, 0);
-        Vector3 gambarViewportPosition = GetComponent<Camera>().WorldToViewportPoint(gambarPosition);
+        Vector3 groupPosition = new Vector3(distance.x + groupWidth / 2f / 100f - 0.035f, distance.y - groupHeight / 2f / 100f, 0);
+        Vector3 groupViewportPosition = GetComponent<Camera>().WorldToViewportPoint(groupPosition);
         // Shifts the camera by the offset between the group centre and the viewport centre.
-        Vector3 diff = gambarPosition - GetComponent<Camera>().ViewportToWorldPoint (new Vector3(0.5f, 0.5f, gambarViewportPosition.z));
+        Vector3 diff = groupPosition - GetComponent<Camera>().ViewportToWorldPoint (new Vector3(0.5f, 0.5f, groupViewportPosition.z));
 
         Vector3 newPos = this.transform.position + diff;
 

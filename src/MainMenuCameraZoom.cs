@@ -10,15 +10,15 @@ public class MainMenuCameraZoom : MonoBehaviour
         // keeps the edges from being clipped.
         float height = MainMenuSelect.GetComponent<MainMenu>().Height + 1;
         float width = MainMenuSelect.GetComponent<MainMenu>().Width + 1;
-        float ratioL = Screen.width / width;
+        float ratioW = Screen.width / width;
         float ratioH = Screen.height / height;
         // Below 1 when the screen is narrower than the layout; the size is then divided by it so
         // the full width still fits.
-        float ratio = ratioL / ratioH;
-        float near = height / 2.0f / 100.0f;
-        if (ratioL < ratioH)
-            near /= ratio;
-        Camera.main.orthographicSize = near;
+        float ratio = ratioW / ratioH;
+        float size = height / 2.0f / 100.0f;
+        if (ratioW < ratioH)
+            size /= ratio;
+        Camera.main.orthographicSize = size;
         Vector2 pos = MainMenuSelect.GetComponent<MainMenu>().TopLeftMost;
         // Aims at the layout centre, nudged 0.035 units left; the camera moves by the offset from
         // the viewport centre to that point.

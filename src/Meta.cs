@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Level number tile; its label turns grey only when Completed changes, not every frame.
+/// Clue number beside the board; its label turns grey only when Completed changes, not every frame.
 /// </summary>
 public class Meta : MonoBehaviour
 {

@@ -9,10 +9,10 @@ public class Move {
     public Tile Tile;
     public Tile.TileState Previous;
 
-    public Move(int id, Tile b, Tile.TileState previousState)
+    public Move(int id, Tile tile, Tile.TileState previousState)
     {
         ID = id;
-        this.Tile = b;
+        this.Tile = tile;
         Previous = previousState;
     }
 }

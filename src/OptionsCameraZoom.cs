@@ -11,15 +11,15 @@ public class OptionsCameraZoom : MonoBehaviour
     {
         float height = OptionSelect.GetComponent<Options>().Height + 1;
         float width = OptionSelect.GetComponent<Options>().Width + 1;
-        float ratioL = Screen.width / width;
+        float ratioW = Screen.width / width;
         float ratioH = Screen.height / height;
-        float ratio = ratioL / ratioH;
+        float ratio = ratioW / ratioH;
         // Half the layout height in world units; divided by the ratio below when the screen is
         // narrower so the width fits.
-        float near = height / 2.0f/100.0f;
-        if (ratioL < ratioH)
-            near /= ratio;
-        Camera.main.orthographicSize = near;
+        float size = height / 2.0f/100.0f;
+        if (ratioW < ratioH)
+            size /= ratio;
+        Camera.main.orthographicSize = size;
         Vector2 pos = OptionSelect.GetComponent<Options>().TopLeftMost;
         // Aims at the layout centre, nudged 0.035 units left; the camera moves by the offset from
         // the viewport centre to that point.
