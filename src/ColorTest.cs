@@ -73,8 +73,7 @@ public class ColorTest : MonoBehaviour
 		Color1.color = ApplicationModel.TextColor;
 		Color2.color = ApplicationModel.BorderDarkColor;
 		Color3.color = ApplicationModel.TileColor;
-		Color4.color = ApplicationModel.BorderColor
-			;
+		Color4.color = ApplicationModel.BorderColor;
 		Color5.color = ApplicationModel.BackgroundColor;
 		Color6.color = ApplicationModel.HighlightColor;
 		

@@ -180,10 +180,6 @@ public class LevelSelect : MonoBehaviour
         this.SetPage(ApplicationModel.SelectedPage);
     }
 
-
-
-
-
     /// <summary>
     /// Submit waits for the clip to finish so the click is heard before any scene change; with
     /// sound off the callers submit at once instead.
@@ -206,10 +202,6 @@ public class LevelSelect : MonoBehaviour
         yield return new WaitForSeconds(source.clip.length);
         button.Submit();
     }
-
-
-
-
 
     /// <summary>
     /// Pressed is cleared every frame and then set again only for the button under a held pointer,

@@ -17,10 +17,6 @@ public class MainMenu : MonoBehaviour
     
     private Vector2 TouchPosition;
 
-
-
-
-
     /// <summary>
     /// Entry scene: loads saved options and colours, loads levels once per run, then lays out logo
     /// and three buttons.
@@ -88,10 +84,6 @@ public class MainMenu : MonoBehaviour
         yield return new WaitForSeconds(source.clip.length);
         button.Submit();
     }
-
-
-
-
 
     private void Update()
     {

@@ -225,13 +225,13 @@ public class Options : MonoBehaviour {
             }
             else if (!CloseButton.Visible && hit.collider != null && hit.collider.tag == "ColorPicker")
             {
-            ColorTest.UpdateColor(TouchPosition);
-            // Checkboxes are recoloured to match the swatch just picked.
-            SoundsOn.Set(ColorTest);
-            CheckboxEasySlide.Set(ColorTest);
-            CheckboxLockX.Set(ColorTest);
-            CheckboxLockFill.Set(ColorTest);
-        }
+                ColorTest.UpdateColor(TouchPosition);
+                // Checkboxes are recoloured to match the swatch just picked.
+                SoundsOn.Set(ColorTest);
+                CheckboxEasySlide.Set(ColorTest);
+                CheckboxLockX.Set(ColorTest);
+                CheckboxLockFill.Set(ColorTest);
+            }
             else if (!CloseButton.Visible && hit.collider != null && hit.collider.tag == "Checkbox")
             {
                 PressedCheck = hit.collider.transform.parent.GetComponent<Checkbox>();
@@ -261,7 +261,7 @@ public class Options : MonoBehaviour {
                 CheckboxEasySlide.Set(ColorTest);
                 CheckboxLockX.Set(ColorTest);
                 CheckboxLockFill.Set(ColorTest);
-        }
+            }
         }
         //END TOUCH
 
@@ -310,7 +310,7 @@ public class Options : MonoBehaviour {
                     {
                         AudioSources[1].Play();
                     }
-                        PressedCheck.Toggle();
+                    PressedCheck.Toggle();
                     PressedCheck = null;
                 }
             }
